@@ -81,9 +81,11 @@ namespace UnityEngine
 		/// where it is null.</summary>
 		public static void SetFinger (Vector2? screenPoint)
 		{
-			touches = screenPoint is Vector2 p ? new [] { new Touch { phase = TouchPhase.Moved, position = p } } : new Touch [0];
-			if (screenPoint is Vector2 q)
-				mousePosition = new Vector3 (q.x, q.y, 0);
+			touches = new Touch [0];
+			if (screenPoint is Vector2 p) {
+				touches = new [] { new Touch { phase = TouchPhase.Moved, position = p } };
+				mousePosition = new Vector3 (p.x, p.y, 0);
+			}
 		}
 	}
 
