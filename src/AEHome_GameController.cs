@@ -156,7 +156,7 @@ public class AEHome_GameController : MonoBehaviour
 					isActiveFeed = true;
 		
 					totalDNA = PlayerPrefs.GetInt ("TotalDNA");
-					DNA_Show.text = totalDNA + string.Empty;
+					DNA_Show.text = totalDNA.ToString ();
 			
 		}
 
@@ -216,7 +216,7 @@ public class AEHome_GameController : MonoBehaviour
 						DNA_require = 0;
 				}
 		
-				DNA_require_text.text = DNA_require + string.Empty;
+				DNA_require_text.text = DNA_require.ToString ();
 		}
 
 		/// <summary>
@@ -234,7 +234,7 @@ public class AEHome_GameController : MonoBehaviour
 				FeedDNA_sound.Play();
 				
 				totalDNA -= DNA_require;
-				DNA_Show.text = totalDNA + string.Empty;
+				DNA_Show.text = totalDNA.ToString ();
 				
 				GameObject temp = (GameObject)Instantiate (DNA_feed_new, DNA_feed_new.transform.position, DNA_feed_new.transform.rotation);
 				// SetTarget has to reach the item before its Update runs, because CheckEat reads
@@ -263,7 +263,7 @@ public class AEHome_GameController : MonoBehaviour
 				// Reloads the balance from PlayerPrefs so the display matches what was actually
 				// saved.
 				totalDNA = PlayerPrefs.GetInt ("TotalDNA");
-				DNA_Show.text = totalDNA + string.Empty;
+				DNA_Show.text = totalDNA.ToString ();
 				
 				PlayerPrefs.SetInt ("NowDNA", 0);
 				isActiveFeed = false;
@@ -292,7 +292,7 @@ public class AEHome_GameController : MonoBehaviour
 
 				totalDNA -= DNA_require;
 		PlayerPrefs.SetInt("TotalDNA",totalDNA);
-				DNA_Show.text = totalDNA + string.Empty;
+				DNA_Show.text = totalDNA.ToString ();
 
 				GameObject temp = (GameObject)Instantiate (DNA_feed, DNA_feed.transform.position, DNA_feed.transform.rotation);
 				temp.SendMessage ("SetTarget", Player);
