@@ -15,19 +15,19 @@ public class DNAFood_List : MonoBehaviour {
 	void AddFood(GameObject temp){
 		Foods.Add(temp);
 		// The creature always chases the oldest item, so adding more does not change its target.
-		player.SendMessage("SetTargetFood",Foods[0].gameObject);
+		player.SendMessage("SetTargetFood",Foods[0]);
 	}
 	void RemoveFood(GameObject temp){
 		Foods.Remove(temp);
 
 		// With the list empty, the creature keeps its last target reference.
 		if(Foods.Count>0){
-		player.SendMessage("SetTargetFood",Foods[0].gameObject);
+		player.SendMessage("SetTargetFood",Foods[0]);
 			}
 	}
 	void RemoveAllFood(){
 		for(int i=0;i<Foods.Count;i++){
-			Destroy(Foods[i].gameObject);
+			Destroy(Foods[i]);
 		}
 		// Destroys every item first, then clears the list so it holds no destroyed objects.
 		Foods.Clear();
