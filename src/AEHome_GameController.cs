@@ -236,11 +236,11 @@ public class AEHome_GameController : MonoBehaviour
 				totalDNA -= DNA_require;
 				DNA_Show.text = totalDNA.ToString ();
 				
-				GameObject temp = (GameObject)Instantiate (DNA_feed_new, DNA_feed_new.transform.position, DNA_feed_new.transform.rotation);
+				GameObject food = (GameObject)Instantiate (DNA_feed_new, DNA_feed_new.transform.position, DNA_feed_new.transform.rotation);
 				// SetTarget has to reach the item before its Update runs, because CheckEat reads
 				// the player reference.
-				temp.SendMessage ("SetTarget", Player);
-		DNAFood_List.SendMessage("AddFood",temp);
+				food.SendMessage ("SetTarget", Player);
+		DNAFood_List.SendMessage("AddFood",food);
 		}
 		/// <summary>
 		/// Called by DNAFeed_new when a food item is eaten. Deducts the cost from the saved total
@@ -294,8 +294,8 @@ public class AEHome_GameController : MonoBehaviour
 		PlayerPrefs.SetInt("TotalDNA",totalDNA);
 				DNA_Show.text = totalDNA.ToString ();
 
-				GameObject temp = (GameObject)Instantiate (DNA_feed, DNA_feed.transform.position, DNA_feed.transform.rotation);
-				temp.SendMessage ("SetTarget", Player);
+				GameObject food = (GameObject)Instantiate (DNA_feed, DNA_feed.transform.position, DNA_feed.transform.rotation);
+				food.SendMessage ("SetTarget", Player);
 
 				nowDNA += DNA_require;
 				PlayerPrefs.SetInt ("NowDNA", (int)nowDNA);

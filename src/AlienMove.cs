@@ -145,39 +145,39 @@ public class AlienMove : MonoBehaviour
 				jiggleTime = 0.5f;
 		}
 
-		void SetTargetFood (GameObject temp)
+		void SetTargetFood (GameObject food)
 		{
-				targetFood = temp;
+				targetFood = food;
 				speed = 2;
 		}
 
-		void ChangeColorPlayer (Vector4 temp)
+		void ChangeColorPlayer (Vector4 color)
 		{
-				targetColorPlayer = temp;
+				targetColorPlayer = color;
 				isChangeColorPlayer = true;
 		}
 
-		void ChangeColorBackground (Vector4 temp)
+		void ChangeColorBackground (Vector4 color)
 		{
-				targetColorBackground = temp;
+				targetColorBackground = color;
 				isChangeColorBackground = true;
 		}
 
-		void Evolution (int temp)
+		void Evolution (int newMonster)
 		{
 				// Index 15 would be past the final form, so that last increment is ignored here.
-				if (temp >= 15) {
+				if (newMonster >= 15) {
 						return;
 				}
 
-				StartCoroutine ("EvolEffect", temp);
+				StartCoroutine ("EvolEffect", newMonster);
 		}
 
 		/// <summary>
 		/// About 11.5 seconds in total. It fades to black, swaps the sprite under the effect, then
 		/// restores colour and re-enables feeding.
 		/// </summary>
-		IEnumerator EvolEffect (int indexTemp)
+		IEnumerator EvolEffect (int newMonster)
 		{
 				if (GameObject.Find ("BGSoundPlay")) {
 						GameObject.Find ("BGSoundPlay").GetComponent<AudioSource> ().mute = true;
@@ -192,10 +192,10 @@ public class AlienMove : MonoBehaviour
 				yield return new WaitForSeconds (2.5f);
 
 				AudioSource.PlayClipAtPoint (Evolution1_sound, transform.position);
-				GameObject temp = (GameObject)Instantiate (Evolution_Effect, Evolution_Effect.transform.position, Evolution_Effect.transform.rotation);
+				GameObject effect = (GameObject)Instantiate (Evolution_Effect, Evolution_Effect.transform.position, Evolution_Effect.transform.rotation);
 				// The sprite is swapped while the creature is still black, so the change is hidden
 				// by the effect.
-				gameObject.GetComponent<SpriteRenderer> ().sprite = monsters [indexTemp];
+				gameObject.GetComponent<SpriteRenderer> ().sprite = monsters [newMonster];
 		
 				yield return new WaitForSeconds (3.5f);
 		
@@ -235,7 +235,7 @@ public class AlienMove : MonoBehaviour
 						GameObject.Find ("BGSoundPlay").GetComponent<AudioSource> ().mute = false;
 				}
 
-				Destroy (temp);
+				Destroy (effect);
 		
 		}
 }

@@ -27,9 +27,9 @@ public class DNAFeed : MonoBehaviour {
 			}
 		}
 
-		void SetTarget (GameObject temp)
+		void SetTarget (GameObject targetPlayer)
 		{
-				player = temp;
+				player = targetPlayer;
 				isActive = true;
 		}
 

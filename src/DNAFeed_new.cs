@@ -78,25 +78,25 @@ public class DNAFeed_new : MonoBehaviour
 						// Moves only while the first touch is moving; mouse-only input never
 						// reaches here because touchCount is 0.
 						if (touch.phase == TouchPhase.Moved && touch.phase != TouchPhase.Stationary) {
-								Vector3 tmp = Camera.main.ScreenToWorldPoint (new Vector3 (touch.position.x, touch.position.y, 0));
-								tmp.z = 0;
+								Vector3 fingerPosition = Camera.main.ScreenToWorldPoint (new Vector3 (touch.position.x, touch.position.y, 0));
+								fingerPosition.z = 0;
 
 								// Clamped to the same play area used for random targets.
-								if (tmp.x < -3) {
-										tmp.x = -3;
-								} else if (tmp.x > 3.3f) {
-										tmp.x = 3.3f;
+								if (fingerPosition.x < -3) {
+										fingerPosition.x = -3;
+								} else if (fingerPosition.x > 3.3f) {
+										fingerPosition.x = 3.3f;
 								}
 
-								if (tmp.y > 5) {
-										tmp.y = 5;
-								} else if (tmp.y < -4) {
-										tmp.y = -4;
+								if (fingerPosition.y > 5) {
+										fingerPosition.y = 5;
+								} else if (fingerPosition.y < -4) {
+										fingerPosition.y = -4;
 								}
 
 								// Setting target also stops the drift from pulling the item back
 								// toward its old point.
-								target = tmp;
+								target = fingerPosition;
 
 								transform.position = Vector3.MoveTowards (transform.position, target, Time.deltaTime * 100);
 
@@ -105,9 +105,9 @@ public class DNAFeed_new : MonoBehaviour
 				}
 		}
 
-		void SetTarget (GameObject temp)
+		void SetTarget (GameObject targetPlayer)
 		{
-				player = temp;
+				player = targetPlayer;
 				isActive = true;
 		}
 

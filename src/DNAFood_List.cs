@@ -12,13 +12,13 @@ public class DNAFood_List : MonoBehaviour {
 	void Update () {
 	
 	}
-	void AddFood(GameObject temp){
-		Foods.Add(temp);
+	void AddFood(GameObject food){
+		Foods.Add(food);
 		// The creature always chases the oldest item, so adding more does not change its target.
 		player.SendMessage("SetTargetFood",Foods[0]);
 	}
-	void RemoveFood(GameObject temp){
-		Foods.Remove(temp);
+	void RemoveFood(GameObject food){
+		Foods.Remove(food);
 
 		// With the list empty, the creature keeps its last target reference.
 		if(Foods.Count>0){

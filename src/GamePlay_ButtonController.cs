@@ -47,9 +47,9 @@ public class GamePlay_ButtonController : MonoBehaviour
 	/// Waits for the fade duration returned by Fading.BeginFade before loading, so the screen is
 	/// fully faded.
 	/// </summary>
-	IEnumerator LoadScene(string temp){
+	IEnumerator LoadScene(string sceneName){
 		float waitTime = gameObject.GetComponent<Fading> ().BeginFade (1);
 		yield return new WaitForSeconds(waitTime);
-		Application.LoadLevel(temp);
+		Application.LoadLevel(sceneName);
 	}
 }
