@@ -248,9 +248,7 @@ public class AEHome_GameController : MonoBehaviour
 		/// </summary>
 		void EatDNA ()
 		{
-						int temp1 = PlayerPrefs.GetInt ("TotalDNA");
-						temp1-=DNA_require;
-						PlayerPrefs.SetInt ("TotalDNA", temp1);
+						PlayerPrefs.SetInt ("TotalDNA", PlayerPrefs.GetInt ("TotalDNA") - DNA_require);
 						nowDNA+=DNA_require ;
 						// Rounds down to int for storage; because the cost is always a whole
 						// number, nothing is lost.
