@@ -49,7 +49,7 @@ public class AEHome_Diary : MonoBehaviour
 				if (nowAlien <= PlayerPrefs.GetInt ("NowAlien")) {
 						// The same sprite is used for locked pages; only the tint differs.
 						Alien_img.sprite = alienImgs [nowAlien];
-						Alien_img.color = new Vector4 (1, 1, 1, 1);
+						Alien_img.color = Vector4.one;
 						if (nowAlien == 0) {
 								// These texts must stay in step with the matching strings in
 								// AEHome_GameController.ShowDescriptionEvol.

@@ -69,7 +69,7 @@ public class AlienMove : MonoBehaviour
 										// when moving right.
 										transform.eulerAngles = new Vector3 (0, 180, 0);
 								} else {
-										transform.eulerAngles = new Vector3 (0, 0, 0);
+										transform.eulerAngles = Vector3.zero;
 								}
 						} else {
 								if (targetFood != null) {
@@ -80,7 +80,7 @@ public class AlienMove : MonoBehaviour
 										if (target.x > transform.position.x) {
 												transform.eulerAngles = new Vector3 (0, 180, 0);
 										} else {
-												transform.eulerAngles = new Vector3 (0, 0, 0);
+												transform.eulerAngles = Vector3.zero;
 										}
 								}
 
@@ -91,12 +91,12 @@ public class AlienMove : MonoBehaviour
 				if (isActiveEvolution) {
 						// During evolution the creature walks to the fixed stage point (0, 0.75).
 						if (Vector3.Distance (transform.position, new Vector3 (0, 0.75f, 0)) < 0.1f) {
-								transform.eulerAngles = new Vector3 (0, 0, 0);
+								transform.eulerAngles = Vector3.zero;
 						} else {
 								if (0 > transform.position.x) {
 										transform.eulerAngles = new Vector3 (0, 180, 0);
 								} else {
-										transform.eulerAngles = new Vector3 (0, 0, 0);
+										transform.eulerAngles = Vector3.zero;
 								}
 
 								transform.position = Vector3.MoveTowards (transform.position, new Vector3 (0, 0.75f, 0), speed * Time.deltaTime);
@@ -217,7 +217,7 @@ public class AlienMove : MonoBehaviour
 				if (target.x > transform.position.x) {
 						transform.eulerAngles = new Vector3 (0, 180, 0);
 				} else {
-						transform.eulerAngles = new Vector3 (0, 0, 0);
+						transform.eulerAngles = Vector3.zero;
 				}
 		
 				isActiveEvolution = false;

@@ -15,7 +15,7 @@ public class Panel_Animation : MonoBehaviour
 		{
 				if (isRun) {
 						time += Time.deltaTime;
-						transform.localScale = Vector3.Lerp (new Vector3 (0, 0, 1), new Vector3 (1, 1, 1), time / animationTime);
+						transform.localScale = Vector3.Lerp (new Vector3 (0, 0, 1), Vector3.one, time / animationTime);
 
 						if (time >= animationTime) {
 								isRun = false;

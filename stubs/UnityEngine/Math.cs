@@ -24,6 +24,9 @@ namespace UnityEngine
 			this.z = z;
 		}
 
+		public static Vector3 zero => new Vector3 (0, 0, 0);
+		public static Vector3 one => new Vector3 (1, 1, 1);
+
 		public static Vector3 operator + (Vector3 a, Vector3 b) => new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z);
 
 		public static float Distance (Vector3 a, Vector3 b) => System.MathF.Sqrt ((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z));

@@ -129,7 +129,7 @@ namespace UnityEngine
 		public Vector3 position;
 		public Quaternion rotation;
 		public Vector3 eulerAngles;
-		public Vector3 localScale = new Vector3 (1, 1, 1);
+		public Vector3 localScale = Vector3.one;
 		public Transform parent;
 	}
 
